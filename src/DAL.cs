@@ -6,6 +6,8 @@ using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.Data;
 using System.Configuration;
+using System.Security.Cryptography;
+using System.Text;
 
 public class DAL
 {
@@ -18,14 +20,32 @@ public class DAL
 	{
         cn = new SqlConnection(ConfigurationManager.ConnectionStrings["cnstr"].ToString());
 	}
+
+    // donor, hospital and blood bank passwords are stored and compared as PBKDF2 hashes,
+    // salted with the account's e-mail in lower case, as SQL Server matches e-mails regardless of case
+    static string hash(string password, string email)
+    {
+        byte[] salt = SHA256.Create().ComputeHash(Encoding.UTF8.GetBytes(email.ToLowerInvariant()));
+        using (Rfc2898DeriveBytes kdf = new Rfc2898DeriveBytes(password, salt, 100000, HashAlgorithmName.SHA256))
+        {
+            return Convert.ToBase64String(kdf.GetBytes(32));
+        }
+    }
+
     //donor butt & stock search
     public DataTable selectbg()
     {
         da = new SqlDataAdapter("select * from BloodGroup", cn);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
     public DataTable selectstate()
@@ -33,8 +53,14 @@ public class DAL
         da = new SqlDataAdapter("select * from State", cn);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -45,8 +71,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@sid", id);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -56,8 +88,14 @@ public class DAL
         da = new SqlDataAdapter("select S.*,B.Blood_Group from stock as S inner join BloodGroup B on S.bgid=b.bgid inner join BBRegistration as BB on S.bbid=BB.bbid", cn);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -76,13 +114,19 @@ public class DAL
         cmd.Parameters.AddWithValue("@area", b1.darea);
         cmd.Parameters.AddWithValue("@Mo", b1.dmo);
         cmd.Parameters.AddWithValue("@Email_Id", b1.deid);
-        cmd.Parameters.AddWithValue("@password", b1.dpss);
+        cmd.Parameters.AddWithValue("@password", hash(b1.dpss, b1.deid));
         cmd.Parameters.AddWithValue("@approve", 0);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     //Hospital
@@ -98,13 +142,19 @@ public class DAL
         cmd.Parameters.AddWithValue("@cp", b1.hcnm);
         cmd.Parameters.AddWithValue("@num", b1.hno);
         cmd.Parameters.AddWithValue("@email", b1.heid);
-        cmd.Parameters.AddWithValue("@pwd", b1.hpass);
+        cmd.Parameters.AddWithValue("@pwd", hash(b1.hpass, b1.heid));
         cmd.Parameters.AddWithValue("@web", b1.hweb);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     //Patient
@@ -123,9 +173,15 @@ public class DAL
         cmd.Parameters.AddWithValue("@hid", b1.phid);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // BBRegistration
@@ -141,13 +197,19 @@ public class DAL
         cmd.Parameters.AddWithValue("@barea", b1.barea);
         cmd.Parameters.AddWithValue("@bno", b1.bno);
         cmd.Parameters.AddWithValue("@beid", b1.beid);
-        cmd.Parameters.AddWithValue("@bpass", b1.bpass);
+        cmd.Parameters.AddWithValue("@bpass", hash(b1.bpass, b1.beid));
         cmd.Parameters.AddWithValue("@status", b1.status);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // stock
@@ -161,9 +223,15 @@ public class DAL
         cmd.Parameters.AddWithValue("@stcount", b1.stcount);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // Feedback
@@ -177,9 +245,15 @@ public class DAL
         cmd.Parameters.AddWithValue("@msg", b1.fmsg);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // Login methods
@@ -189,11 +263,17 @@ public class DAL
     {
         da = new SqlDataAdapter("select * from BBRegistration where EId=@beid and Pass=@bpass", cn);
         da.SelectCommand.Parameters.AddWithValue("@beid", b1.beid);
-        da.SelectCommand.Parameters.AddWithValue("@bpass", b1.bpass);
+        da.SelectCommand.Parameters.AddWithValue("@bpass", hash(b1.bpass, b1.beid));
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -202,11 +282,17 @@ public class DAL
     {
         da = new SqlDataAdapter("select * from donor_reg where Email_Id=@deid and Password=@dpass", cn);
         da.SelectCommand.Parameters.AddWithValue("@deid", b1.deid);
-        da.SelectCommand.Parameters.AddWithValue("@dpass", b1.dpss);
+        da.SelectCommand.Parameters.AddWithValue("@dpass", hash(b1.dpss, b1.deid));
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -215,11 +301,17 @@ public class DAL
     {
         da = new SqlDataAdapter("select * from hospital where email=@heid and pwd=@hpass", cn);
         da.SelectCommand.Parameters.AddWithValue("@heid", b1.heid);
-        da.SelectCommand.Parameters.AddWithValue("@hpass", b1.hpass);
+        da.SelectCommand.Parameters.AddWithValue("@hpass", hash(b1.hpass, b1.heid));
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -234,9 +326,15 @@ public class DAL
         cmd.Parameters.AddWithValue("@id", b1.stid);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // fill grid
@@ -246,8 +344,14 @@ public class DAL
         dt = new DataTable();
         da.SelectCommand.Parameters.AddWithValue("@bbid", b.stbbid);
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
     
@@ -258,9 +362,15 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@stcount",b.stcount);
         da.SelectCommand.Parameters.AddWithValue("@stid", b.stid);
         cn.Open();
-        int a = da.SelectCommand.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = da.SelectCommand.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
 
     }
     // check
@@ -271,8 +381,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@bbid",b.stbbid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -283,9 +399,15 @@ public class DAL
         dt = new DataTable();
         da.SelectCommand.Parameters.AddWithValue("@eid", b.beid);
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
-        return Convert.ToInt16(dt.Rows[0][0].ToString());
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
+        return Convert.ToInt32(dt.Rows[0][0].ToString());
     }
 
     //first update
@@ -299,9 +421,15 @@ public class DAL
         cmd.Parameters.AddWithValue("@stcount", b1.stcount);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // Blood bank verification
@@ -313,8 +441,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@True", "True");
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
     // false id
@@ -324,8 +458,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@False", "False");
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
     // update 
@@ -335,8 +475,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@status", b.status);
         da.SelectCommand.Parameters.AddWithValue("@id", b.id);
         cn.Open();
-        da.SelectCommand.ExecuteNonQuery();
-        cn.Close();
+        try
+        {
+            da.SelectCommand.ExecuteNonQuery();
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // find Email
@@ -346,8 +492,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@eid",b.bid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -358,8 +510,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@hid",b.phid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -370,8 +528,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@bgid",b1.pbgid);
         dt =new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
      }  
 
@@ -383,8 +547,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@z", 0);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -396,8 +566,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@barea", b.barea);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -408,8 +584,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@did", b.did);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -420,8 +602,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@bbid",b.bbid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -433,8 +621,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@barea", b.barea);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -446,8 +640,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@True", "True");
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }  
 
@@ -458,8 +658,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@status",b.hstatus);
         da.SelectCommand.Parameters.AddWithValue("@id", b.hid);
         cn.Open();
-        da.SelectCommand.ExecuteNonQuery();
-        cn.Close();
+        try
+        {
+            da.SelectCommand.ExecuteNonQuery();
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // False
@@ -469,8 +675,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@False", "False");
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -481,8 +693,14 @@ public class DAL
         dt = new DataTable();
         da.SelectCommand.Parameters.AddWithValue("@eid",b.chkid);
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
     //donor
@@ -492,8 +710,14 @@ public class DAL
         dt = new DataTable();
         da.SelectCommand.Parameters.AddWithValue("@eid", b.chkid);
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
     //hospital
@@ -503,8 +727,14 @@ public class DAL
         dt = new DataTable();
         da.SelectCommand.Parameters.AddWithValue("@eid", b.chkid);
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
     
@@ -514,8 +744,14 @@ public class DAL
         da = new SqlDataAdapter("select * from FeedBack", cn);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -527,8 +763,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@hpass",b.adpass);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -539,8 +781,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@eid", b.deid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         int a = dt.Rows.Count;
         return a;
     }
@@ -551,8 +799,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@eid",b.heid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         int a = dt.Rows.Count;
         return a;
     }
@@ -563,8 +817,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@eid",b.beid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         int a = dt.Rows.Count;
         return a;
     }
@@ -576,8 +836,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@eid", emailid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -588,8 +854,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@id",b.did);
         dt =new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -608,9 +880,15 @@ public class DAL
         cmd.Parameters.AddWithValue("@id",b.did);
         cmd.Connection =cn;
         cn.Open();
-        int a=cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a=cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // find blood bank
@@ -620,8 +898,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@id",b.bbid);
         dt = new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -640,8 +924,14 @@ public class DAL
         cmd.Parameters.AddWithValue("@status", 0);
         cmd.Connection = cn;
         cn.Open();
-        cmd.ExecuteNonQuery();
-        cn.Close();
+        try
+        {
+            cmd.ExecuteNonQuery();
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 
     // fill Donor_Mail
@@ -652,8 +942,14 @@ public class DAL
         da.SelectCommand.Parameters.AddWithValue("@status", false);
         dt=new DataTable();
         cn.Open();
-        da.Fill(dt);
-        cn.Close();
+        try
+        {
+            da.Fill(dt);
+        }
+        finally
+        {
+            cn.Close();
+        }
         return dt;
     }
 
@@ -667,8 +963,14 @@ public class DAL
         cmd.Parameters.AddWithValue("@id", b.mid);
         cmd.Connection = cn;
         cn.Open();
-        int a = cmd.ExecuteNonQuery();
-        cn.Close();
-        return a;
+        try
+        {
+            int a = cmd.ExecuteNonQuery();
+            return a;
+        }
+        finally
+        {
+            cn.Close();
+        }
     }
 }

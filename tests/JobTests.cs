@@ -111,6 +111,9 @@ public class JobTests
             dal.loginbb(bank).Rows.Count, dal.loginadmin(admin).Rows.Count };
 
         Assert.Equal(new[] { 1, 1, 1, 1 }, login());
+        object[] stored = { dal.logindonor(donor).Rows[0]["Password"], dal.loginhospital(hospital).Rows[0]["pwd"],
+            dal.loginbb(bank).Rows[0]["Pass"] };
+        Assert.DoesNotContain("pw", stored);
         donor.dpss = hospital.hpass = bank.bpass = admin.adpass = "wrong";
         Assert.Equal(new[] { 0, 0, 0, 0 }, login());
     }
