@@ -120,8 +120,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -148,8 +147,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -175,8 +173,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -203,8 +200,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -225,8 +221,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -247,8 +242,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -328,8 +322,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -364,8 +357,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = da.SelectCommand.ExecuteNonQuery();
-            return a;
+            return da.SelectCommand.ExecuteNonQuery();
         }
         finally
         {
@@ -423,8 +415,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -789,8 +780,7 @@ public class DAL
         {
             cn.Close();
         }
-        int a = dt.Rows.Count;
-        return a;
+        return dt.Rows.Count;
     }
     //hospital email
     public int findemailh(BAL b)
@@ -807,8 +797,7 @@ public class DAL
         {
             cn.Close();
         }
-        int a = dt.Rows.Count;
-        return a;
+        return dt.Rows.Count;
     }
     //blood bank email
     public int findemailbb(BAL b)
@@ -825,8 +814,7 @@ public class DAL
         {
             cn.Close();
         }
-        int a = dt.Rows.Count;
-        return a;
+        return dt.Rows.Count;
     }
 
     // To verify
@@ -882,8 +870,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a=cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
@@ -965,8 +952,7 @@ public class DAL
         cn.Open();
         try
         {
-            int a = cmd.ExecuteNonQuery();
-            return a;
+            return cmd.ExecuteNonQuery();
         }
         finally
         {
