@@ -399,7 +399,7 @@ public class DAL
         {
             cn.Close();
         }
-        return Convert.ToInt32(dt.Rows[0][0].ToString());
+        return Convert.ToInt32(dt.Rows[0][0]);
     }
 
     //first update
