@@ -6,12 +6,12 @@ using System.Linq;
 using Mono.Data.Sqlite;
 using Xunit;
 
-// One test a job of ../shared/JOBS.md, each through DAL on a database made fresh from src/BloodBank.sql.
-public class JobTests
+// One test for each task of the back end, each through DAL on a database made fresh from src/BloodBank.sql.
+public class DALTests
 {
     static readonly string cnstr = ConfigurationManager.ConnectionStrings["cnstr"].ConnectionString;
 
-    static JobTests()
+    static DALTests()
     {
         File.Delete(new SqliteConnectionStringBuilder(cnstr).DataSource);
         Run(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "BloodBank.sql")));
